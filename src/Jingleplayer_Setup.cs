@@ -95,7 +95,7 @@ namespace ptt_deluxe
 			this.numericUpDown_fadeouttime.Maximum = 4;
 			this.numericUpDown_fadeouttime.Name = "numericUpDown_fadeouttime";
 			this.numericUpDown_fadeouttime.ValueChanged += new System.EventHandler(numericUpDown_fadeouttime_ValueChanged);
-			base.ClientSize = new System.Drawing.Size(310, 166);
+			base.ClientSize = new System.Drawing.Size(350, 166);
 			base.Controls.Add(this.label_jinglelautstärke);
 			base.Controls.Add(this.label_musiklautstärke);
 			base.Controls.Add(this.label_fadeout);

@@ -24,6 +24,8 @@ namespace ptt_deluxe
 			PTT_Setup ptt_setup = new PTT_Setup();
 			ptt_setup.Show();
 			new Jingleplayer(ptt_setup).Show(ptt_setup);
+			// Mono closes no owned form with its owner; the exit closes the jingle player, which saves its settings.
+			ptt_setup.FormClosed += delegate { Application.Exit(); };
 			return ptt_setup;
 		}
 	}

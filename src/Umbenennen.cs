@@ -14,6 +14,9 @@ namespace ptt_deluxe
 		private void button_ok_Click(object sender, EventArgs e)
 		{
 			Jingleplayer.buttonname = textBox_name.Text;
+			// The next rename starts with an empty box that has the focus.
+			textBox_name.Clear();
+			textBox_name.Select();
 			Close();
 		}
 		private void InitializeComponent()

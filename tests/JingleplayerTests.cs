@@ -1,9 +1,13 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
+using Mixer;
 using NAudio.Wave;
 using ptt_deluxe;
 using ptt_deluxe.Properties;
@@ -14,10 +18,21 @@ public class JingleplayerTests : IDisposable
 	private readonly string ordner = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 	private PTT_Setup ptt_setup;
 	private Jingleplayer jingleplayer;
+	static JingleplayerTests()
+	{
+		// Mono keeps the settings below XDG_DATA_HOME: the tests' own folder, away from a user's.
+		Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+	}
 	public JingleplayerTests()
 	{
 		Directory.CreateDirectory(ordner);
-		Settings.Default.Reset();
+		// Each test begins as a first start does, with no saved settings.
+		string einstellungen = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+		if (Directory.Exists(einstellungen))
+		{
+			Directory.Delete(einstellungen, true);
+		}
+		Settings.Default.Reload();
 		PTT_Setup.GewählteSession = null;
 		PTT_Setup.Controll_Musikfader = null;
 	}
@@ -45,6 +60,52 @@ public class JingleplayerTests : IDisposable
 		}
 		return pfad;
 	}
+	private string Mp3(string name, int frames)
+	{
+		// MPEG-1 Layer III frames of silence: 32 kbit/s, 32 kHz, mono, 144 bytes and 36 ms each.
+		byte[] frame = new byte[144];
+		frame[0] = 0xFF;
+		frame[1] = 0xFB;
+		frame[2] = 0x18;
+		frame[3] = 0xC0;
+		string pfad = Path.Combine(ordner, name);
+		File.WriteAllBytes(pfad, Enumerable.Repeat(frame, frames).SelectMany(f => f).ToArray());
+		return pfad;
+	}
+	private static void Ziehen(Button slot, string pfad)
+	{
+		DataObject daten = new DataObject(DataFormats.FileDrop, new[] { pfad });
+		typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(slot, new object[] { new DragEventArgs(daten, 0, 0, 0, DragDropEffects.All, DragDropEffects.All) });
+	}
+	private static void Menü(Button slot, string eintrag)
+	{
+		// WM_CONTEXTMENU, as a right click sends it; it also sets the menu's SourceControl.
+		Message rechtsklick = Message.Create(slot.Handle, 0x7B, slot.Handle, new IntPtr(-1));
+		typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(slot, new object[] { rechtsklick });
+		slot.ContextMenuStrip.Items.Cast<ToolStripItem>().First(item => item.Text == eintrag).PerformClick();
+	}
+	private static void Umbenennen(Button slot, string name)
+	{
+		// Answers the modal dialog while it is shown.
+		Timer antwort = new Timer { Interval = 50 };
+		antwort.Tick += delegate
+		{
+			Form dialog = Application.OpenForms.OfType<Umbenennen>().FirstOrDefault(form => form.Visible);
+			if (dialog != null)
+			{
+				antwort.Stop();
+				dialog.Controls.OfType<TextBox>().First().Text = name;
+				dialog.Controls.OfType<Button>().First().PerformClick();
+			}
+		};
+		antwort.Start();
+		Menü(slot, "Umbenennen");
+	}
+	private static void Pause(int ms)
+	{
+		Stopwatch uhr = Stopwatch.StartNew();
+		Warte(() => uhr.ElapsedMilliseconds >= ms);
+	}
 	private static void Warte(Func<bool> bis)
 	{
 		Stopwatch uhr = Stopwatch.StartNew();
@@ -64,5 +125,86 @@ public class JingleplayerTests : IDisposable
 		Assert.Equal("Jingle 1\r\n--:--", Slot(1).Text);
 		Assert.Equal("Tusch\r\n00:03", Slot(2).Text);
 		Assert.Equal("Jingle 6\r\n--:--", Slot(6).Text);
+	}
+	[Fact]
+	public void Zuweisen_zeigt_Name_und_Dauer_und_übergeht_andere_Dateien()
+	{
+		Starten();
+		Ziehen(Slot(1), Wav("Tusch.wav", 3));
+		Ziehen(Slot(2), Mp3("Fanfare.mp3", 56));
+		Ziehen(Slot(3), Wav(new string('x', 50) + ".wav", 1));
+		Ziehen(Slot(4), Path.Combine(ordner, "Notiz.txt"));
+		Assert.Equal("Tusch\r\n00:03", Slot(1).Text);
+		Assert.Equal("Fanfare\r\n00:02", Slot(2).Text);
+		Assert.Equal(new string('x', 42) + "\r\n00:01", Slot(3).Text);
+		Assert.Equal("Jingle 4\r\n--:--", Slot(4).Text);
+	}
+	[Fact]
+	public void Klick_spielt_mit_Countdown_bis_zum_Ende()
+	{
+		Starten();
+		Ziehen(Slot(1), Wav("Tusch.wav", 2));
+		Slot(1).PerformClick();
+		Assert.Equal(Color.Red, Slot(1).ForeColor);
+		Warte(() => Slot(1).Text == "Tusch\r\n00:01");
+		Warte(() => Slot(1).ForeColor == Color.Black);
+		Assert.Equal("Tusch\r\n00:02", Slot(1).Text);
+	}
+	[Fact]
+	public void Zweiter_Klick_stoppt_und_fehlende_Datei_leert_den_Slot()
+	{
+		Starten();
+		Ziehen(Slot(1), Wav("Tusch.wav", 5));
+		string weg = Wav("Weg.wav", 5);
+		Ziehen(Slot(2), weg);
+		Slot(1).PerformClick();
+		Pause(300);
+		Slot(1).PerformClick();
+		Assert.Equal(Color.Black, Slot(1).ForeColor);
+		Assert.Equal("Tusch\r\n00:05", Slot(1).Text);
+		File.Delete(weg);
+		Slot(2).PerformClick();
+		Assert.NotEqual(Color.Red, Slot(2).ForeColor);
+		Assert.Equal("Jingle 2\r\n--:--", Slot(2).Text);
+	}
+	[Fact]
+	public void Umbenennen_setzt_den_Namen_und_ein_leerer_Name_lässt_ihn()
+	{
+		Starten();
+		Ziehen(Slot(1), Wav("Tusch.wav", 1));
+		Umbenennen(Slot(1), "Applaus");
+		Assert.Equal("Applaus\r\n00:01", Slot(1).Text);
+		Umbenennen(Slot(1), "");
+		Assert.Equal("Applaus\r\n00:01", Slot(1).Text);
+	}
+	[Fact]
+	public void Entfernen_stoppt_und_leert_den_Slot()
+	{
+		Starten();
+		Ziehen(Slot(1), Wav("Tusch.wav", 5));
+		Slot(1).PerformClick();
+		Menü(Slot(1), "Entfernen");
+		Assert.Equal(Color.Black, Slot(1).ForeColor);
+		Assert.Equal("Jingle 1\r\n--:--", Slot(1).Text);
+		Pause(200);
+		Assert.Equal("Jingle 1\r\n--:--", Slot(1).Text);
+	}
+	[Fact]
+	public void Schließen_speichert_die_Slots_für_den_nächsten_Start()
+	{
+		Starten();
+		Ziehen(Slot(3), Wav("Tusch.wav", 2));
+		Umbenennen(Slot(3), "Applaus");
+		ptt_setup.Close();
+		// A new instance reads the saved file, as the next process does.
+		Settings gespeichert = new Settings();
+		Assert.Equal("Applaus", gespeichert.jingletexte[2]);
+		Assert.Equal(Path.Combine(ordner, "Tusch.wav"), gespeichert.jinglepfade[2]);
+		Assert.Equal("", gespeichert.jinglepfade[0]);
+		Starten();
+		Assert.Equal("Applaus\r\n00:02", Slot(3).Text);
+		jingleplayer.Close();
+		Assert.False(jingleplayer.Visible);
+		Assert.False(jingleplayer.IsDisposed);
 	}
 }
