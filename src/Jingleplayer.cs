@@ -254,13 +254,13 @@ namespace ptt_deluxe
 			jinglebuttons[count].ForeColor = Color.Black;
 			Bass.BASS_ChannelStop(jinglestreams[count]);
 			Bass.BASS_StreamFree(jinglestreams[count]);
-			jingletimer[count].Enabled = false;
-			// Skipped if this run's fade-back already happened, so laufendeJingles is not
-			// decremented twice.
-			if (!resets_2[count])
+			// Skipped if the slot is not playing or this run's fade-back already happened, so
+			// laufendeJingles is not decremented twice.
+			if (jingletimer[count].Enabled && !resets_2[count])
 			{
 				Reset_Lautstärke();
 			}
+			jingletimer[count].Enabled = false;
 			resets_2[count] = false;
 			jingletexte[count] = "Jingle " + (count + 1);
 			jinglebuttons[count].Text = jingletexte[count] + "\r\n--:--";
@@ -369,8 +369,10 @@ namespace ptt_deluxe
 			}
 			if (Properties.Settings.Default.musikquelle == "")
 			{
-				// A fadeout of 1 means jump at once instead of fading. lautstärkebeijingle is not
-				// recomputed here, so it keeps whatever value was last assigned.
+				// Settings store percent; BASS volume is 0 to 1, so 30 becomes 0.3. The timer then
+				// lowers the volume by 0.1 per tick until it reaches this level.
+				lautstärkebeijingle = (float)musiklautstärke / 100f;
+				// A fadeout of 1 means jump at once instead of fading.
 				if (fadeout == 1)
 				{
 					aktuellelautstärke = Player.solllautstärke;
@@ -378,9 +380,6 @@ namespace ptt_deluxe
 					return;
 				}
 				timer_leiser.Interval = fadeout;
-				// Settings store percent; BASS volume is 0 to 1, so 30 becomes 0.3. The timer then
-				// lowers the volume by 0.1 per tick until it reaches this level.
-				lautstärkebeijingle = (float)musiklautstärke / 100f;
 				ursprungslautstärke = Player.solllautstärke;
 				aktuellelautstärke = ursprungslautstärke;
 				timer_leiser.Enabled = true;

@@ -207,4 +207,99 @@ public class JingleplayerTests : IDisposable
 		Assert.False(jingleplayer.Visible);
 		Assert.False(jingleplayer.IsDisposed);
 	}
+	private void MitMusikStarten(int fadeout, int fadein)
+	{
+		Settings.Default.fadeout = fadeout;
+		Settings.Default.fadein = fadein;
+		Starten(Wav("Musik.wav", 30));
+	}
+	[Fact]
+	public void Jingle_blendet_die_eigene_Musik_aus_und_wieder_ein()
+	{
+		MitMusikStarten(5, 5);
+		Ziehen(Slot(1), Wav("Tusch.wav", 1));
+		Slot(1).PerformClick();
+		Warte(() => Playliste.Volume == 0.3f);
+		Assert.Equal(Color.Red, Slot(1).ForeColor);
+		Warte(() => Playliste.Volume == 1f);
+	}
+	[Fact]
+	public void Ausblenden_und_Einblenden_von_1_springen_auf_die_Lautstärke()
+	{
+		Settings.Default.musiklautstärke_beiJingle = 50;
+		MitMusikStarten(1, 1);
+		Ziehen(Slot(1), Wav("Tusch.wav", 1));
+		Slot(1).PerformClick();
+		Assert.Equal(0.5f, Playliste.Volume);
+		Warte(() => Slot(1).ForeColor == Color.Black);
+		Assert.Equal(1f, Playliste.Volume);
+	}
+	[Fact]
+	public void Überlappende_Jingles_halten_die_Musik_unten_bis_zum_letzten()
+	{
+		MitMusikStarten(5, 5);
+		Ziehen(Slot(1), Wav("Kurz.wav", 1));
+		Ziehen(Slot(2), Wav("Lang.wav", 2));
+		Slot(1).PerformClick();
+		Slot(2).PerformClick();
+		Warte(() => Slot(1).ForeColor == Color.Black);
+		Pause(200);
+		Assert.Equal(0.3f, Playliste.Volume);
+		Warte(() => Slot(2).ForeColor == Color.Black && Playliste.Volume == 1f);
+	}
+	[Fact]
+	public void Musik_kommt_fadeouttime_Sekunden_vor_dem_Ende_zurück()
+	{
+		Settings.Default.fadeouttime = 2;
+		MitMusikStarten(5, 5);
+		Ziehen(Slot(1), Wav("Tusch.wav", 4));
+		Stopwatch uhr = Stopwatch.StartNew();
+		Slot(1).PerformClick();
+		Warte(() => Playliste.Volume == 0.3f);
+		Warte(() => Playliste.Volume == 1f);
+		Assert.InRange(uhr.ElapsedMilliseconds, 1000, 3000);
+	}
+	[Fact]
+	public void Entfernen_eines_stillen_Slots_lässt_die_Musik_wie_sie_ist()
+	{
+		MitMusikStarten(5, 5);
+		Ziehen(Slot(1), Wav("Tusch.wav", 3));
+		Ziehen(Slot(2), Wav("Still.wav", 3));
+		Slot(1).PerformClick();
+		Warte(() => Playliste.Volume == 0.3f);
+		Menü(Slot(2), "Entfernen");
+		Pause(200);
+		Assert.Equal(0.3f, Playliste.Volume);
+		Assert.Equal(Color.Red, Slot(1).ForeColor);
+	}
+	[Fact]
+	public void Jingle_blendet_eine_fremde_Musikquelle_am_Mischpult_aus_und_ein()
+	{
+		Settings.Default.musikquelle = "Line-In";
+		MitMusikStarten(5, 5);
+		Ziehen(Slot(1), Wav("Tusch.wav", 1));
+		Slot(1).PerformClick();
+		Warte(() => ptt_setup.trackBar_musik.Value == 30 && PTT_Setup.Controll_Musikfader.Values.SequenceEqual(new[] { 30, 30 }));
+		Assert.Equal(1f, Playliste.Volume);
+		Warte(() => ptt_setup.trackBar_musik.Value == 100 && PTT_Setup.Controll_Musikfader.Values.SequenceEqual(new[] { 100, 100 }));
+	}
+	[Fact]
+	public void Einstellungen_gelten_für_den_nächsten_Jingle_und_werden_gespeichert()
+	{
+		MitMusikStarten(5, 5);
+		Button einstellungen = (Button)jingleplayer.Controls.Find("button_setup", true)[0];
+		einstellungen.PerformClick();
+		Form setup = Application.OpenForms.OfType<Jingleplayer_Setup>().Single(form => form.Visible);
+		NumericUpDown musik = (NumericUpDown)setup.Controls.Find("numericUpDown_musiklautstärke", true)[0];
+		Assert.Equal(30, musik.Value);
+		musik.Value = 60;
+		setup.Close();
+		einstellungen.PerformClick();
+		Assert.Single(Application.OpenForms.OfType<Jingleplayer_Setup>(), form => form.Visible);
+		Ziehen(Slot(1), Wav("Tusch.wav", 1));
+		Slot(1).PerformClick();
+		Warte(() => Playliste.Volume == 0.6f);
+		ptt_setup.Close();
+		Assert.Equal(60, new Settings().musiklautstärke_beiJingle);
+	}
 }
