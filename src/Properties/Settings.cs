@@ -10,7 +10,8 @@ namespace ptt_deluxe.Properties
 		public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 		public Settings()
 		{
-			// Mono's Save() writes only values that were assigned; the collections are changed in place.
+			// Mono's Save() writes no value that still comes from its default, even one changed in place, as the
+			// jingle player changes the collections; assigning them makes them count as set.
 			SettingsSaving += delegate
 			{
 				this["jinglepfade"] = jinglepfade;
