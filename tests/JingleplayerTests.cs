@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Timer = System.Windows.Forms.Timer;
-using Mixer;
 using NAudio.Wave;
 using ptt_deluxe;
 using ptt_deluxe.Properties;
