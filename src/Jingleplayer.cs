@@ -213,8 +213,9 @@ namespace ptt_deluxe
 			{
 				if (File.Exists(jinglepfade[num]))
 				{
-					// A new stream handle is made on every start, and the handle in this slot is
-					// replaced. stop() and the timers free only the current handle in each slot.
+					// A new stream handle is made on every start; the finished handle in this slot is
+					// freed first, since it is replaced and nothing else could free it.
+					Bass.BASS_StreamFree(jinglestreams[num]);
 					jinglestreams[num] = Bass.BASS_StreamCreateFile(jinglepfade[num], 0L, 0L, BASSFlag.BASS_DEFAULT);
 					t = new TAG_INFO(jinglepfade[num]);
 					BassTags.BASS_TAG_GetFromFile(jinglestreams[num], t);
@@ -241,11 +242,16 @@ namespace ptt_deluxe
 				jinglebuttons[num].ForeColor = Color.Black;
 				Bass.BASS_ChannelStop(jinglestreams[num]);
 				Bass.BASS_StreamFree(jinglestreams[num]);
+				// Skipped if this run's fade-back already happened, so laufendeJingles is not
+				// decremented twice.
+				if (jingletimer[num].Enabled && !resets_2[num])
+				{
+					Reset_Lautstärke();
+				}
 				jingletimer[num].Enabled = false;
 				resets[num] = false;
 				resets_2[num] = false;
 				timer_leiser.Enabled = false;
-				Reset_Lautstärke();
 				jinglebuttons[num].Text = jingletexte[num] + "\r\n" + Playliste.titeldauer(jinglepfade[num]);
 			}
 		}
@@ -523,8 +529,12 @@ namespace ptt_deluxe
 				Bass.BASS_ChannelSetAttribute(Playliste.stream_jetzt, BASSAttribute.BASS_ATTRIB_VOL, aktuellelautstärke);
 				return;
 			}
-			// Once the music is back up, every jingle stream is stopped and freed.
-			stop();
+			// Once the music is back up, the jingle streams are stopped and freed, but not while a
+			// jingle still plays the seconds after its fade-back.
+			if (!jingletimer.Exists(item => item.Enabled))
+			{
+				stop();
+			}
 			timer_lauter.Enabled = false;
 			Playliste.Volume = Player.solllautstärke;
 		}

@@ -257,6 +257,9 @@ public class JingleplayerTests : IDisposable
 		Warte(() => Playliste.Volume == 0.3f);
 		Warte(() => Playliste.Volume == 1f);
 		Assert.InRange(uhr.ElapsedMilliseconds, 1000, 3000);
+		// The jingle plays on to its end.
+		Pause(300);
+		Assert.Equal(Color.Red, Slot(1).ForeColor);
 	}
 	[Fact]
 	public void Entfernen_eines_stillen_Slots_lässt_die_Musik_wie_sie_ist()
