@@ -214,7 +214,7 @@ namespace ptt_deluxe
 				if (File.Exists(jinglepfade[num]))
 				{
 					// A new stream handle is made on every start; the finished handle in this slot is
-					// freed first, since it is replaced and nothing else could free it.
+					// freed first, since once replaced nothing could free it.
 					Bass.BASS_StreamFree(jinglestreams[num]);
 					jinglestreams[num] = Bass.BASS_StreamCreateFile(jinglepfade[num], 0L, 0L, BASSFlag.BASS_DEFAULT);
 					t = new TAG_INFO(jinglepfade[num]);
@@ -242,8 +242,8 @@ namespace ptt_deluxe
 				jinglebuttons[num].ForeColor = Color.Black;
 				Bass.BASS_ChannelStop(jinglestreams[num]);
 				Bass.BASS_StreamFree(jinglestreams[num]);
-				// Skipped if this run's fade-back already happened, so laufendeJingles is not
-				// decremented twice.
+				// Skipped if the slot's run has already ended or its fade-back already happened, so
+				// laufendeJingles is not decremented twice.
 				if (jingletimer[num].Enabled && !resets_2[num])
 				{
 					Reset_Lautstärke();
