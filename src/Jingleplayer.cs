@@ -24,7 +24,7 @@ namespace ptt_deluxe
 		public static int fadeout;
 		public static int fadeouttime;
 		public static int jinglelautstärke;
-		private TAG_INFO t;
+		private TAG_INFO taginfo;
 		private IContainer components;
 		private ContextMenuStrip contextMenuStrip1;
 		private ToolStripMenuItem umbenennenToolStripMenuItem;
@@ -217,9 +217,9 @@ namespace ptt_deluxe
 					// freed first, since once replaced nothing could free it.
 					Bass.BASS_StreamFree(jinglestreams[num]);
 					jinglestreams[num] = Bass.BASS_StreamCreateFile(jinglepfade[num], 0L, 0L, BASSFlag.BASS_DEFAULT);
-					t = new TAG_INFO(jinglepfade[num]);
-					BassTags.BASS_TAG_GetFromFile(jinglestreams[num], t);
-					titeldauer_streams[num] = Convert.ToInt32(t.duration);
+					taginfo = new TAG_INFO(jinglepfade[num]);
+					BassTags.BASS_TAG_GetFromFile(jinglestreams[num], taginfo);
+					titeldauer_streams[num] = Convert.ToInt32(taginfo.duration);
 					Bass.BASS_ChannelSetAttribute(jinglestreams[num], BASSAttribute.BASS_ATTRIB_VOL, (float)jinglelautstärke / 100f);
 					int handle = Bass.BASS_ChannelSetFX(jinglestreams[num], BASSFXType.BASS_FX_BFX_DAMP, 0);
 					damp.Preset_Hard();
@@ -255,22 +255,22 @@ namespace ptt_deluxe
 				jinglebuttons[num].Text = jingletexte[num] + "\r\n" + Playliste.titeldauer(jinglepfade[num]);
 			}
 		}
-		private void Gelöscht(int count)
+		private void Gelöscht(int num)
 		{
-			jinglebuttons[count].ForeColor = Color.Black;
-			Bass.BASS_ChannelStop(jinglestreams[count]);
-			Bass.BASS_StreamFree(jinglestreams[count]);
+			jinglebuttons[num].ForeColor = Color.Black;
+			Bass.BASS_ChannelStop(jinglestreams[num]);
+			Bass.BASS_StreamFree(jinglestreams[num]);
 			// Skipped if the slot is not playing or this run's fade-back already happened, so
 			// laufendeJingles is not decremented twice.
-			if (jingletimer[count].Enabled && !resets_2[count])
+			if (jingletimer[num].Enabled && !resets_2[num])
 			{
 				Reset_Lautstärke();
 			}
-			jingletimer[count].Enabled = false;
-			resets_2[count] = false;
-			jingletexte[count] = "Jingle " + (count + 1);
-			jinglebuttons[count].Text = jingletexte[count] + "\r\n--:--";
-			jinglepfade[count] = "";
+			jingletimer[num].Enabled = false;
+			resets_2[num] = false;
+			jingletexte[num] = "Jingle " + (num + 1);
+			jinglebuttons[num].Text = jingletexte[num] + "\r\n--:--";
+			jinglepfade[num] = "";
 		}
 		private void button_jingle_DragDrop(object sender, DragEventArgs e)
 		{
@@ -284,10 +284,10 @@ namespace ptt_deluxe
 				num++;
 			}
 			// Only the first dropped file is used, and only if its extension is accepted.
-			string[] array = (string[])e.Data.GetData(DataFormats.FileDrop, autoConvert: false);
-			if (array != null && Playliste.dateiendungOK(array[0]))
+			string[] dateien = (string[])e.Data.GetData(DataFormats.FileDrop, autoConvert: false);
+			if (dateien != null && Playliste.dateiendungOK(dateien[0]))
 			{
-				jinglepfade[num] = array[0];
+				jinglepfade[num] = dateien[0];
 				// Names are cut to 42 characters so the button text keeps fitting.
 				if (Path.GetFileNameWithoutExtension(jinglepfade[num]).Length < 42)
 				{
@@ -438,9 +438,9 @@ namespace ptt_deluxe
 		private void timer_Tick(object sender, EventArgs e)
 		{
 			int num = 0;
-			foreach (Timer item2 in jingletimer)
+			foreach (Timer item in jingletimer)
 			{
-				if (item2 == sender)
+				if (item == sender)
 				{
 					break;
 				}
@@ -450,30 +450,30 @@ namespace ptt_deluxe
 			// at 50.4 s shows 45 s as "00:45". The fade-back checks below compare this formatted
 			// text, so they fire only on the tick whose rounded remainder equals the chosen
 			// second.
-			int num2 = Convert.ToInt32((float)titeldauer_streams[num] - Bass.BASS_ChannelBytes2Seconds(jinglestreams[num], Bass.BASS_ChannelGetPosition(jinglestreams[num])));
-			string text = (num2 / 60).ToString("00");
-			string text2 = (num2 % 60).ToString("00");
-			string text3 = text + ":" + text2;
-			jinglebuttons[num].Text = jingletexte[num] + "\r\n" + text3;
+			int restsekunden = Convert.ToInt32((float)titeldauer_streams[num] - Bass.BASS_ChannelBytes2Seconds(jinglestreams[num], Bass.BASS_ChannelGetPosition(jinglestreams[num])));
+			string minuten = (restsekunden / 60).ToString("00");
+			string sekunden = (restsekunden % 60).ToString("00");
+			string restzeit = minuten + ":" + sekunden;
+			jinglebuttons[num].Text = jingletexte[num] + "\r\n" + restzeit;
 			// fadeouttime (0 to 4) picks how many seconds before the end the music starts coming
 			// back up. resets_2 stops the fade-back from firing twice for the same run, which
 			// would decrement laufendeJingles twice.
-			if (fadeouttime == 4 & (text3 == "00:04") && !resets_2[num])
+			if (fadeouttime == 4 & (restzeit == "00:04") && !resets_2[num])
 			{
 				resets_2[num] = true;
 				Reset_Lautstärke();
 			}
-			if (fadeouttime == 3 & (text3 == "00:03") && !resets_2[num])
+			if (fadeouttime == 3 & (restzeit == "00:03") && !resets_2[num])
 			{
 				resets_2[num] = true;
 				Reset_Lautstärke();
 			}
-			if (fadeouttime == 2 & (text3 == "00:02") && !resets_2[num])
+			if (fadeouttime == 2 & (restzeit == "00:02") && !resets_2[num])
 			{
 				resets_2[num] = true;
 				Reset_Lautstärke();
 			}
-			if (fadeouttime == 1 & (text3 == "00:01") && !resets_2[num])
+			if (fadeouttime == 1 & (restzeit == "00:01") && !resets_2[num])
 			{
 				resets_2[num] = true;
 				Reset_Lautstärke();
@@ -481,7 +481,7 @@ namespace ptt_deluxe
 			// Also catches a stream that stopped on its own before the exact "00:00" text was
 			// seen. resets marks that this run is finished, so the button is reset further down on
 			// this same tick.
-			if (((fadeouttime == 0 && (text3 == "00:00")) || Bass.BASS_ChannelIsActive(jinglestreams[num]).ToString() != "BASS_ACTIVE_PLAYING") && !resets_2[num])
+			if (((fadeouttime == 0 && (restzeit == "00:00")) || Bass.BASS_ChannelIsActive(jinglestreams[num]).ToString() != "BASS_ACTIVE_PLAYING") && !resets_2[num])
 			{
 				resets[num] = true;
 				resets_2[num] = true;

@@ -28,10 +28,10 @@ namespace ptt_deluxe
 			{
 				return "--:--";
 			}
-			TAG_INFO t = new TAG_INFO(pfad);
-			BassTags.BASS_TAG_GetFromFile(stream, t);
+			TAG_INFO taginfo = new TAG_INFO(pfad);
+			BassTags.BASS_TAG_GetFromFile(stream, taginfo);
 			Bass.BASS_StreamFree(stream);
-			int sekunden = Convert.ToInt32(t.duration);
+			int sekunden = Convert.ToInt32(taginfo.duration);
 			return (sekunden / 60).ToString("00") + ":" + (sekunden % 60).ToString("00");
 		}
 		public static bool dateiendungOK(string pfad)
