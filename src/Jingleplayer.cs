@@ -49,7 +49,7 @@ namespace ptt_deluxe
 		public Jingleplayer(PTT_Setup pset)
 		{
 			InitializeComponent();
-			ptt_deluxe.Player.SetDoubleBuffered(flowLayoutPanel1);
+			Player.SetDoubleBuffered(flowLayoutPanel1);
 			ptt_setup = pset;
 		}
 		private void Jingleplayer_Load(object sender, EventArgs e)
@@ -78,7 +78,7 @@ namespace ptt_deluxe
 			fadeout = Properties.Settings.Default.fadeout;
 			fadein = Properties.Settings.Default.fadein;
 			fadeouttime = Properties.Settings.Default.fadeouttime;
-			base.Location = Properties.Settings.Default.jingleplayer_pos;
+			Location = Properties.Settings.Default.jingleplayer_pos;
 			Properties.Settings.Default.zeige_jingleplayer = true;
 			Properties.Settings.Default.Save();
 			flowLayoutPanel1.Controls.Clear();
@@ -88,8 +88,8 @@ namespace ptt_deluxe
 			// button position.
 			for (int j = 0; j < jingleanzahl; j++)
 			{
-				resets.Add(item: false);
-				resets_2.Add(item: false);
+				resets.Add(false);
+				resets_2.Add(false);
 				titeldauer_streams.Add(0);
 				jinglestreams.Add(0);
 				try
@@ -134,7 +134,7 @@ namespace ptt_deluxe
 				Button button = new Button();
 				button.Height = Convert.ToInt32(43f * Properties.Settings.Default.faktorY);
 				button.ContextMenuStrip = contextMenuStrip1;
-				button.Name = ("button_jingle" + (i + 1));
+				button.Name = "button_jingle" + (i + 1);
 				button.Width = Convert.ToInt32(325f * Properties.Settings.Default.faktorX);
 				button.Click += button_jingle_Click;
 				button.DragDrop += button_jingle_DragDrop;
@@ -174,7 +174,7 @@ namespace ptt_deluxe
 			Properties.Settings.Default.fadeouttime = fadeouttime;
 			Properties.Settings.Default.musiklautstärke_beiJingle = musiklautstärke;
 			Properties.Settings.Default.jinglelautstärke = jinglelautstärke;
-			Properties.Settings.Default.jingleplayer_pos = base.Location;
+			Properties.Settings.Default.jingleplayer_pos = Location;
 			Properties.Settings.Default.jinglepfade.Clear();
 			Properties.Settings.Default.jinglepfade.AddRange(jinglepfade.ToArray());
 			Properties.Settings.Default.jingletexte.Clear();
@@ -220,7 +220,7 @@ namespace ptt_deluxe
 					taginfo = new TAG_INFO(jinglepfade[num]);
 					BassTags.BASS_TAG_GetFromFile(jinglestreams[num], taginfo);
 					titeldauer_streams[num] = Convert.ToInt32(taginfo.duration);
-					Bass.BASS_ChannelSetAttribute(jinglestreams[num], BASSAttribute.BASS_ATTRIB_VOL, (float)jinglelautstärke / 100f);
+					Bass.BASS_ChannelSetAttribute(jinglestreams[num], BASSAttribute.BASS_ATTRIB_VOL, jinglelautstärke / 100f);
 					int handle = Bass.BASS_ChannelSetFX(jinglestreams[num], BASSFXType.BASS_FX_BFX_DAMP, 0);
 					damp.Preset_Hard();
 					Bass.BASS_FXSetParameters(handle, damp);
@@ -377,7 +377,7 @@ namespace ptt_deluxe
 			{
 				// Settings store percent; BASS volume is 0 to 1, so 30 becomes 0.3. The timer then
 				// lowers the volume by 0.1 per tick until it reaches this level.
-				lautstärkebeijingle = (float)musiklautstärke / 100f;
+				lautstärkebeijingle = musiklautstärke / 100f;
 				// A fadeout of 1 means jump at once instead of fading.
 				if (fadeout == 1)
 				{
@@ -411,7 +411,7 @@ namespace ptt_deluxe
 				ursprungslautstärke = ptt_setup.trackBar_soll_musik.Value;
 				timer_externLauter.Enabled = true;
 			}
-			if (!(Properties.Settings.Default.musikquelle == ""))
+			if (Properties.Settings.Default.musikquelle != "")
 			{
 				return;
 			}
@@ -450,7 +450,7 @@ namespace ptt_deluxe
 			// at 50.4 s shows 45 s as "00:45". The fade-back checks below compare this formatted
 			// text, so they fire only on the tick whose rounded remainder equals the chosen
 			// second.
-			int restsekunden = Convert.ToInt32((float)titeldauer_streams[num] - Bass.BASS_ChannelBytes2Seconds(jinglestreams[num], Bass.BASS_ChannelGetPosition(jinglestreams[num])));
+			int restsekunden = Convert.ToInt32(titeldauer_streams[num] - Bass.BASS_ChannelBytes2Seconds(jinglestreams[num], Bass.BASS_ChannelGetPosition(jinglestreams[num])));
 			string minuten = (restsekunden / 60).ToString("00");
 			string sekunden = (restsekunden % 60).ToString("00");
 			string restzeit = minuten + ":" + sekunden;
